@@ -8,27 +8,19 @@ public static class Example
 {
     public static void RegisterScenes()
     {
-        Host.scenes["Title"] = BuildTitle;
+        Host.scenes["Title"] = () => Host.Add<GameSystem>(Host.Create("title"));
         Host.scenes["Game"] = BuildGame;
         Host.scenes["Result"] = BuildResult;
     }
 
-    private static void BuildTitle()
-    {
-        Host.Add<GameSystem>(Host.Create("title"));
-    }
-
     private static void BuildGame()
     {
-        // The prefabs are assets outside the scene.
-        GameObject arrow = Host.Create("arrow");
-        Host.objects.Remove(arrow);
+        GameObject arrow = new GameObject("arrow");
         Host.Add<allowCont>(arrow);
         Host.Add<Rigidbody2D>(arrow).gravityScale = 0f;
         Host.Add<Collider2D>(arrow).radius = 0.25f;
 
-        GameObject ballPrefab = Host.Create("ball");
-        Host.objects.Remove(ballPrefab);
+        GameObject ballPrefab = new GameObject("ball");
         ballPrefab.tag = "target";
         Host.Add<ball>(ballPrefab);
         Host.Add<deleteTarget>(ballPrefab);
@@ -46,9 +38,7 @@ public static class Example
         GameObject counter = Host.Create("counter");
         counter.tag = "CollisionCounter";
         Host.Add<CollisionCounter>(counter);
-        GameObject counterLabel = Host.Create("counterText");
-        counterLabel.transform.parent = counter.transform;
-        Host.Add<Text>(counterLabel);
+        Host.Add<Text>(Host.Create("counterText")).transform.parent = counter.transform;
 
         GameObject timer = Host.Create("timer");
         Host.Add<CountDown>(timer).countdownText = Host.Add<Text>(timer);
@@ -56,40 +46,31 @@ public static class Example
 
     private static void BuildResult()
     {
-        // GameSystem is there for the Quit button.
         GameObject result = Host.Create("result");
         Host.Add<ResultScene>(result).ballCounterText = Host.Add<Text>(result);
+        // For the Quit button.
         Host.Add<GameSystem>(result);
     }
 
-    /// <summary>
-    /// Holds Space and steers toward the lowest falling ball, so that an arrow goes up under it.
-    /// </summary>
+    public static string Label(string name)
+    {
+        return GameObject.Find(name).GetComponent<Text>().text;
+    }
+
+    // Holds Space and steers so that an arrow goes up under the lowest falling ball.
     public static void Steer()
     {
         GameObject player = GameObject.Find("player");
-        GameObject lowest = null;
+        GameObject lowest = GameObject.FindWithTag("target");
         foreach (GameObject obj in Host.objects)
         {
-            if (obj.tag == "target" && (lowest == null || obj.transform.position.y < lowest.transform.position.y))
+            if (obj.tag == "target" && obj.transform.position.y < lowest.transform.position.y)
             {
                 lowest = obj;
             }
         }
         Input.space = true;
-        Input.horizontal = 0f;
-        if (lowest != null)
-        {
-            float gap = lowest.transform.position.x - player.GetComponent<playerCont>().offsetX - player.transform.position.x;
-            if (gap > 0.1f)
-            {
-                Input.horizontal = 1f;
-            }
-            else if (gap < -0.1f)
-            {
-                Input.horizontal = -1f;
-            }
-        }
+        Input.horizontal = lowest == null ? 0f : System.Math.Sign(lowest.transform.position.x - player.GetComponent<playerCont>().offsetX - player.transform.position.x);
     }
 
     public static int Main()
@@ -105,21 +86,20 @@ public static class Example
                 // The Start button.
                 Object.FindObjectOfType<GameSystem>().StartGame();
             }
-            else if (Host.scene == "Game")
+            else if (Host.scene == "Game" && Label("timer") != null)
             {
-                // Printed once a second, when the timer's label changes, and on each hit.
-                string timerLabel = GameObject.Find("timer").GetComponent<Text>().text;
-                string labels = timerLabel + "  " + GameObject.Find("counterText").GetComponent<Text>().text;
-                if (timerLabel != null && labels != shown)
+                // Printed once a second, as the timer's label changes, and on each hit.
+                string labels = Label("timer") + "  " + Label("counterText");
+                if (labels != shown)
                 {
                     Debug.Log(labels);
                     shown = labels;
                 }
                 Steer();
             }
-            else if (GameObject.Find("result").GetComponent<Text>().text != null)
+            else if (Host.scene == "Result" && Label("result") != null)
             {
-                Debug.Log(GameObject.Find("result").GetComponent<Text>().text);
+                Debug.Log(Label("result"));
                 // The Quit button.
                 Object.FindObjectOfType<GameSystem>().EndGame();
             }

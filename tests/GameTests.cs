@@ -20,11 +20,6 @@ public class GameTests
         Host.Frame();
     }
 
-    private static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<Text>().text;
-    }
-
     [Fact]
     public void ARoundGoesFromTitleThroughGameToResultWithTheCount()
     {
@@ -36,11 +31,11 @@ public class GameTests
         while (Host.scene == "Game")
         {
             Example.Steer();
-            counted = Label("counterText");
+            counted = Example.Label("counterText");
             Host.Frame();
         }
         Host.Frame();
         Assert.NotEqual("打ち上げた花火: 0", counted);
-        Assert.Equal(counted, Label("result"));
+        Assert.Equal(counted, Example.Label("result"));
     }
 }
