@@ -1,5 +1,5 @@
-// Does the engine's part, which Unity and the scene files (not in the repository) would do: registers
-// the scenes Title, Game and Result built from the project's components, and plays one round.
+// Does the engine's part: registers the scenes Title, Game and Result (their files are not in the
+// repository), built from the project's components, and plays one round.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,7 +18,7 @@ public static class Example
         GameObject arrow = new GameObject("arrow");
         Host.Add<allowCont>(arrow);
         Host.Add<Rigidbody2D>(arrow).gravityScale = 0f;
-        Host.Add<Collider2D>(arrow).radius = 0.25f;
+        Host.Add<Collider2D>(arrow);
 
         GameObject ballPrefab = new GameObject("ball");
         ballPrefab.tag = "target";
@@ -52,10 +52,7 @@ public static class Example
         Host.Add<GameSystem>(result);
     }
 
-    public static string Label(string name)
-    {
-        return GameObject.Find(name).GetComponent<Text>().text;
-    }
+    public static string Label(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     // Holds Space and steers so that an arrow goes up under the lowest falling ball.
     public static void Steer()

@@ -1,4 +1,4 @@
-// Stand-in of Unity's UI and scene loading, beside UnityEngine.cs: a Text is only its string.
+// Stand-in of Unity's UI and scene loading, beside UnityEngine.cs.
 namespace UnityEngine.UI
 {
     public class Text : Component

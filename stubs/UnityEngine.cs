@@ -1,6 +1,5 @@
-// A plain stand-in of the Unity engine, not Unity: only the members that src/ calls, plus Host, the
-// host's side for the example and the tests. It draws nothing; its physics is gravity, velocity and
-// circle triggers.
+// A plain stand-in of the Unity engine, not Unity: the members that src/ calls, plus Host, the host's
+// side. It draws nothing; its physics is gravity, velocity and circle triggers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,11 +9,11 @@ namespace UnityEngine;
 
 public struct Vector2(float x, float y)
 {
-    public static readonly Vector2 up = new Vector2(0f, 1f);
+    public static readonly Vector2 up = new(0f, 1f);
     public float x = x;
     public float y = y;
 
-    public static Vector2 operator *(Vector2 vector, float number) => new Vector2(vector.x * number, vector.y * number);
+    public static Vector2 operator *(Vector2 vector, float number) => new(vector.x * number, vector.y * number);
 }
 
 public struct Vector3(float x, float y, float z)
@@ -67,8 +66,8 @@ public class GameObject(string name) : Object
     public string name = name;
     public string tag = "Untagged";
     public bool activeSelf = true;
-    public Transform transform = new Transform();
-    public List<Component> components = new List<Component>();
+    public Transform transform = new();
+    public List<Component> components = new();
 
     public static GameObject Find(string name) => Host.objects.Find(obj => obj.activeSelf && obj.name == name);
 
@@ -117,7 +116,7 @@ public class Rigidbody2D : Component
     public float mass = 1f;
     public float gravityScale = 1f;
 
-    // One push in the Force mode: the velocity changes by force / mass over one fixed step.
+    // One push in the Force mode: velocity += force / mass * the fixed step.
     public void AddForce(Vector2 force)
     {
         velocity.x += force.x / mass * Host.step;
@@ -135,7 +134,7 @@ public class ParticleSystem : Component
 {
     private Color color;
 
-    public MainModule main => new MainModule(this);
+    public MainModule main => new(this);
 
     public struct MainModule(ParticleSystem system)
     {
@@ -149,13 +148,13 @@ public class ParticleSystem : Component
 
 public static class Input
 {
-    // What the host holds down this frame.
+    // What the host holds down this frame: Space and the Horizontal axis.
     public static bool space;
     public static float horizontal;
 
     public static bool GetKeyDown(KeyCode key) => space;
 
-    public static float GetAxisRaw(string axisName) => axisName == "Horizontal" ? horizontal : 0f;
+    public static float GetAxisRaw(string axisName) => horizontal;
 }
 
 public static class Time
@@ -166,7 +165,7 @@ public static class Time
 
 public static class Random
 {
-    private static System.Random random = new System.Random();
+    private static System.Random random = new();
 
     public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 }
