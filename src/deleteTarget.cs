@@ -16,10 +16,8 @@ public class deleteTarget : MonoBehaviour
             CollisionCounter collisionCounter = collisionCounterObject.GetComponent<CollisionCounter>();
             collisionCounter.IncrementCollisionCount();
         }
-        ParticleCreator particleCreator = new ParticleCreator();
 
-
-         GameObject particlesPrefab = GameObject.Find("particles");
+        GameObject particlesPrefab = GameObject.Find("particles");
         Debug.Log("**********************");
         Debug.Log(particlesPrefab);
         Debug.Log("**********************");
