@@ -16,7 +16,7 @@ public static class Example
     private static void BuildGame()
     {
         GameObject arrow = new GameObject("arrow");
-        Host.Add<allowCont>(arrow);
+        Host.Add<arrowCont>(arrow);
         Host.Add<Rigidbody2D>(arrow).gravityScale = 0f;
         Host.Add<Collider2D>(arrow);
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class allowCont : MonoBehaviour
+public class arrowCont : MonoBehaviour
 {
    /// <summary>
    /// Only "target"-tagged colliders are handled; that object must carry deleteTarget.
