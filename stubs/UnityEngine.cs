@@ -49,9 +49,9 @@ public class Object
         copy.transform.position = position;
         foreach (Component component in original.components)
         {
-            Component field = (Component)component.MemberwiseClone();
-            field.gameObject = copy;
-            copy.components.Add(field);
+            Component clone = (Component)component.MemberwiseClone();
+            clone.gameObject = copy;
+            copy.components.Add(clone);
         }
         return copy;
     }
